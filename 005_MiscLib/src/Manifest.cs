@@ -1,0 +1,7 @@
+namespace MiscLib
+{
+	public struct Manifest
+	{
+        public ManifestHexFileInfo[] files;
+	}
+}
