@@ -16,6 +16,9 @@ namespace EcoWatch_Lite
         public string Serno;
         public string Sitename;
         public string Pad1;
+        /// <summary>
+        /// Counts seconds between samples, as PC6000Info shows it.
+        /// </summary>
         public UInt32 Interval;
         public UInt32 Studytime;
         public UInt32 Firsttime;

@@ -1,4 +1,3 @@
-using GlobalItems;
 using System;
 using System.Drawing;
 using System.IO.Ports;

@@ -180,6 +180,20 @@ namespace EcoWatch_Lite
 		public string ReportTemplatePath;
 		public SerializableColor FileInfoBackgroundColor;
 		public SerializableColor DataBackgroundColor;
+		/// <summary>
+		/// The release names whose firmware may be offered: "rel" always, then the name each
+		/// enabled release key unlocks with the given key (a key that unlocks nothing is skipped).
+		/// </summary>
+		public string[] EnabledReleases(byte[] key)
+		{
+			System.Collections.Generic.List<string> releases = new System.Collections.Generic.List<string> { "rel" };
+			foreach (ReleaseKey releaseKey in ReleaseKeys ?? new ReleaseKey[0])
+			{
+				string name = releaseKey.Enabled ? EncryptString.GetKeyname(releaseKey.Key, key) : "";
+				if (name != "") releases.Add(name);
+			}
+			return releases.ToArray();
+		}
 	}
 	public enum ShowSettingsDialogError { None, FileUploadLocationInvalid, ReportTemplatePathInvalid }
 	public struct ReleaseKey
@@ -248,36 +262,6 @@ namespace EcoWatch_Lite
 		/// 0 while the original name and units apply, 1 once either custom field is set.
 		/// </summary>
 		public int State() { return NewName == "" && NewUnits == "" ? 0 : 1; }
-	}
-
-	public struct PC6000HeaderRecord
-	{
-		public UInt16 Instr;
-		public UInt32 Sig;
-		public UInt16 Progver;
-		public string Serno;
-		public string Sitename;
-		public string Pad1;
-		/// <summary>
-		/// Counts seconds between samples, as PC6000Info shows it.
-		/// </summary>
-		public UInt32 Interval;
-		public UInt32 Studytime;
-		public UInt32 Firsttime;
-		public string Pad2;
-	}
-	public struct PC6000ChannelRecord
-	{
-		public UInt16 Schan;
-		public UInt16 Sen;
-		public UInt16 Probe;
-		public float Zero;
-		public float Full;
-	}
-	public struct PC6000DataRecord
-	{
-		public UInt32 TimeStamp;
-		public float[] Data;
 	}
 }
 

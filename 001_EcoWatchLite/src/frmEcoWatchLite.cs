@@ -40,6 +40,8 @@ namespace EcoWatch_Lite
         private bool commPortError;
         private long sizeOfUpdate;
 
+        private string[] EnabledReleases() { return ecoWatchLiteSettings.EnabledReleases(secretkey); }
+
         private string DefaultParametersPath() { return settingsFolder + "\\Parameters.prm"; }
 
         private void EcoWatchLiteSaveSettings()
@@ -113,13 +115,12 @@ namespace EcoWatch_Lite
 
             ExcelExportToolStripMenuItem.Enabled = false;
             Excel.Application app;
-            // A COM instance is created from its class id only to test whether the Excel
-            // automation server is installed. If creation throws, the Excel export item stays
+            // An instance is created only to test whether the Excel automation server is
+            // installed. If creation throws, the Excel export item stays
             // disabled.
             try
             {
-                Type type = Type.GetTypeFromCLSID(new Guid("00024500-0000-0000-C000-000000000046"));
-                app = (Microsoft.Office.Interop.Excel.Application)Activator.CreateInstance(type);
+                app = new Excel.Application();
                 ExcelExportToolStripMenuItem.Enabled = app != null;
             }
             catch

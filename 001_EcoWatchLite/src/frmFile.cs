@@ -198,7 +198,7 @@ namespace EcoWatch_Lite
 
             // A time-only first parameter forces a single date/time column even when
             // SeparateDateTime is set, so the date format below becomes the time format.
-            bool timeOnlyRow = reportParameters.SelectedParams[0] == (int)ParaType.TimeOnly;
+            bool timeOnlyRow = reportParameters.SelectedParams[0] == (int)ParaType.Time;
 
             dateTimeColumns = ((ecoWatchLiteSettings.SeparateDateTime && !timeOnlyRow) ? 2 : 1);
 
@@ -355,21 +355,20 @@ namespace EcoWatch_Lite
         }
 
         /// <summary>
-        /// The Day_Month_Year case returns month-first and the Month_Day_Year case returns
-        /// day-first. Any other parameter gives an empty string, which leaves DateTime.ToString in
-        /// its general format.
+        /// The DateDMY case returns day-first and the DateMDY case returns month-first. Any other
+        /// parameter gives an empty string, which leaves DateTime.ToString in its general format.
         /// </summary>
         private string GetDateFormat(int parameter)
         {
             switch (parameter)
             {
-                case (int)ParaType.Day_Month_Year:
-                    return ecoWatchLiteSettings.FourDigitYear ? "MM/dd/yyyy" : "MM/dd/yy";
-
-                case (int)ParaType.Month_Day_Year:
+                case (int)ParaType.DateDMY:
                     return ecoWatchLiteSettings.FourDigitYear ? "dd/MM/yyyy" : "dd/MM/yy";
 
-                case (int)ParaType.Year_Month_Day:
+                case (int)ParaType.DateMDY:
+                    return ecoWatchLiteSettings.FourDigitYear ? "MM/dd/yyyy" : "MM/dd/yy";
+
+                case (int)ParaType.DateYMD:
                     return ecoWatchLiteSettings.FourDigitYear ? "yyyy/MM/dd" : "yy/MM/dd";
 
                 default:
@@ -811,6 +810,17 @@ namespace EcoWatch_Lite
 
                 excel.DisplayAlerts = true;
             }
+        }
+
+        /// <summary>
+        /// The corners of an Excel range, from its R1C1 address such as "R3C2:R5C4". Zeros when
+        /// the address can't be read.
+        /// </summary>
+        private void GetRange(Microsoft.Office.Interop.Excel.Range excelRange, out int row, out int col, out int row2, out int col2)
+        {
+            string[] corners = excelRange.get_Address(false, false, Microsoft.Office.Interop.Excel.XlReferenceStyle.xlR1C1).Split(':');
+            GetRC(corners[0], out row, out col);
+            GetRC(corners[corners.Length - 1], out row2, out col2);
         }
 
         /// <summary>

@@ -29,6 +29,8 @@ namespace JalmeTix
 		public long Bytes { get { return bytes; } }
 		public long Lines { get { return lines; } }
 	}
+	public delegate void KermitTransferEventHandler(object sender, KermitTransferEventArgs e);
+	public delegate void KermitBytesTransferedEventHandler(object sender, KermitBytesTransferedEventArgs e);
 
 	public class Kermit : UserControl
 	{

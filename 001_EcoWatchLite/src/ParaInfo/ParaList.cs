@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic; // for stack
 using System.IO; // for File
 using System.Windows.Forms; // for MessageBox
-using TALRARELSamples;
 
 
 namespace EcoWatch_Lite.ParaInfo

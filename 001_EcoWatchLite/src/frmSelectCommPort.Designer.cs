@@ -1,6 +1,6 @@
-namespace EcoWatch_Lite
+namespace SelectCommPort
 {
-    partial class frmCommSettings
+    partial class frmSelectCommPort
     {
         /// <summary>
         /// Required designer variable.
@@ -26,6 +26,8 @@ namespace EcoWatch_Lite
         {
             this.cboCommPorts = new System.Windows.Forms.ComboBox();
             this.lblCommPort = new System.Windows.Forms.Label();
+            this.btnOK = new System.Windows.Forms.Button();
+            this.btnCancel = new System.Windows.Forms.Button();
             this.SuspendLayout();
             // 
             // cboCommPorts
@@ -45,15 +47,41 @@ namespace EcoWatch_Lite
             this.lblCommPort.TabIndex = 5;
             this.lblCommPort.Text = "Comm port";
             // 
-            // frmCommSettings
+            // btnOK
             // 
+            this.btnOK.DialogResult = System.Windows.Forms.DialogResult.OK;
+            this.btnOK.Location = new System.Drawing.Point(12, 44);
+            this.btnOK.Name = "btnOK";
+            this.btnOK.Size = new System.Drawing.Size(80, 28);
+            this.btnOK.TabIndex = 7;
+            this.btnOK.Text = "OK";
+            this.btnOK.Click += new System.EventHandler(this.btnOK_Click);
+            // 
+            // btnCancel
+            // 
+            this.btnCancel.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.btnCancel.Location = new System.Drawing.Point(102, 44);
+            this.btnCancel.Name = "btnCancel";
+            this.btnCancel.Size = new System.Drawing.Size(80, 28);
+            this.btnCancel.TabIndex = 8;
+            this.btnCancel.Text = "Cancel";
+            // 
+            // frmSelectCommPort
+            // 
+            this.AcceptButton = this.btnOK;
+            this.CancelButton = this.btnCancel;
             this.AutoScaleDimensions = new System.Drawing.SizeF(8F, 16F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(292, 260);
+            this.ClientSize = new System.Drawing.Size(196, 84);
             this.Controls.Add(this.cboCommPorts);
             this.Controls.Add(this.lblCommPort);
-            this.Name = "frmCommSettings";
-            this.Text = "Comm settings";
+            this.Controls.Add(this.btnOK);
+            this.Controls.Add(this.btnCancel);
+            this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
+            this.MaximizeBox = false;
+            this.MinimizeBox = false;
+            this.Name = "frmSelectCommPort";
+            this.Text = "Select comm port";
             this.ResumeLayout(false);
             this.PerformLayout();
         }
@@ -62,5 +90,7 @@ namespace EcoWatch_Lite
 
         private System.Windows.Forms.ComboBox cboCommPorts;
         private System.Windows.Forms.Label lblCommPort;
+        private System.Windows.Forms.Button btnOK;
+        private System.Windows.Forms.Button btnCancel;
     }
 }

@@ -1,0 +1,81 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace Tests
+{
+    /// <summary>
+    /// Reaches the program's own controls and answers its dialogs the way a user would.
+    /// </summary>
+    static class Ui
+    {
+        /// <summary>A private field of a form or control, e.g. a menu item.</summary>
+        public static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(owner);
+        }
+
+        public static object Call(object owner, string name, params object[] args)
+        {
+            return owner.GetType().GetMethods(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
+                .First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(owner, args);
+        }
+
+        /// <summary>
+        /// Runs action, answering each modal form that opens meanwhile with answer (called with
+        /// the form on the UI thread).
+        /// </summary>
+        public static void Answering(Action<Form> answer, Action action)
+        {
+            Form[] before = Application.OpenForms.Cast<Form>().ToArray();
+            Timer timer = new Timer { Interval = 200 };
+            timer.Tick += (s, e) =>
+            {
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && !before.Contains(f));
+                if (dialog == null) return;
+                timer.Stop();
+                answer(dialog);
+                timer.Start();
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Stop(); timer.Dispose(); }
+        }
+
+        public static Control Find(Control parent, string name)
+        {
+            return parent.Controls.Find(name, true).First();
+        }
+
+        /// <summary>Pumps messages until the condition holds or the time is up.</summary>
+        public static bool WaitFor(Func<bool> condition, int ms = 5000)
+        {
+            DateTime end = DateTime.Now.AddMilliseconds(ms);
+            while (!condition() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(20);
+            }
+            return condition();
+        }
+
+        /// <summary>~/TALRAREL/&lt;product name&gt;, the program's own folder.</summary>
+        public static string ProductFolder
+        {
+            get
+            {
+                string product = typeof(EcoWatch_Lite.frmEcoWatchLite).Assembly.GetCustomAttribute<AssemblyProductAttribute>().Product;
+                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Personal), "TALRAREL", product);
+            }
+        }
+
+        public static string NewFolder()
+        {
+            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(path);
+            return path;
+        }
+    }
+}
