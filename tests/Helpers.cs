@@ -23,21 +23,29 @@ namespace Tests
                 .First(m => m.Name == name && m.GetParameters().Length == args.Length).Invoke(owner, args);
         }
 
+        /// <summary>The texts of the message boxes that Answering closed.</summary>
+        public static readonly System.Collections.Generic.List<string> Messages = new System.Collections.Generic.List<string>();
+
         /// <summary>
         /// Runs action, answering each modal form that opens meanwhile with answer (called with
-        /// the form on the UI thread).
+        /// the form on the UI thread); message boxes are closed and their texts kept in Messages.
         /// </summary>
         public static void Answering(Action<Form> answer, Action action)
         {
-            Form[] before = Application.OpenForms.Cast<Form>().ToArray();
+            System.Collections.Generic.HashSet<Form> seen = new System.Collections.Generic.HashSet<Form>(Application.OpenForms.Cast<Form>());
             Timer timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Modal && f.Visible && !before.Contains(f));
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && !seen.Contains(f));
                 if (dialog == null) return;
-                timer.Stop();
-                answer(dialog);
-                timer.Start();
+                seen.Add(dialog);
+                if (dialog.GetType().Name == "MessageBoxForm")
+                {
+                    FieldInfo text = dialog.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance);
+                    Messages.Add(text == null ? dialog.Text : (string)text.GetValue(dialog));
+                    dialog.Close();
+                }
+                else dialog.BeginInvoke(new Action(() => answer(dialog)));
             };
             timer.Start();
             try { action(); }
