@@ -1270,6 +1270,11 @@ namespace EcoWatch_Lite
         {
             DefaultParameters = s;
             ObjectCopier.SaveToFile(DefaultParameters, DefaultParametersPath());
+            // Open data windows clean their reports against the template, so they get the new one.
+            for (int i = 0; i < MdiChildren.Length; i++)
+            {
+                if (MdiChildren[i] is frmFile) ((frmFile)MdiChildren[i]).SetDefaultParameters(s);
+            }
             UpdateReports();
         }
 
