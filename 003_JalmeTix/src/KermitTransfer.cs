@@ -554,6 +554,7 @@ namespace JalmeTix
 					processKermitPacket = KermitPacketGetZAck;
 					ShowStatus("Transfer complete.");
 					fsKermitUpload.Close();
+					fsKermitUpload = null;
 					return;
 				}
 			}
@@ -604,12 +605,17 @@ namespace JalmeTix
 			ShowStatus("Closing Kermit connection.");
 			try
 			{
-				fsKermitUpload.Close();
-				// A file that was aborted is deleted so no partial copy is left.
-				if (kermit.abort)
-					File.Delete(fullfilename);
+				// Only a file this transfer opened is deleted on abort, so no partial copy is
+				// left and a file the user chose to keep is not touched.
+				if (fsKermitUpload != null)
+				{
+					fsKermitUpload.Close();
+					if (kermit.abort)
+						File.Delete(fullfilename);
+				}
 			}
 			catch { }
+			fsKermitUpload = null;
 			Reset();
 		}
 		private void KerIncSeq()

@@ -66,6 +66,7 @@ namespace JalmeTix
         int kermitStatusTopEnd;
         Bitmap bmpStatusBackground;
         System.Timers.Timer tmrAbort;
+        System.Windows.Forms.Timer tmrPoll;
 
         public LiteTerminal()
         {
@@ -93,6 +94,10 @@ namespace JalmeTix
             bmpStatusBackground = new Bitmap(picBackground.Image);
             tmrAbort = new System.Timers.Timer();
             tmrAbort.Elapsed += new ElapsedEventHandler(tmrAbort_Elapsed);
+            // Mono never raises SerialPort.DataReceived, so the receive path is also fed from a
+            // poll of BytesToRead on the UI thread. A port that drops is reported by the helper.
+            tmrPoll = new System.Windows.Forms.Timer(components) { Interval = 20, Enabled = true };
+            tmrPoll.Tick += (s, e) => { try { if (spCommPort.IsOpen && Showing && spCommPort.BytesToRead > 0) spCommPortOnComm(spCommPort); } catch (System.IO.IOException) { } };
         }
 
         public event EventHandler SerialPortDropped;
@@ -1294,7 +1299,7 @@ namespace JalmeTix
             ExtOldToNewMap[160] = 'á';
             ExtOldToNewMap[161] = 'í';
             ExtOldToNewMap[162] = 'ó';
-            ExtOldToNewMap[163] = 'û';
+            ExtOldToNewMap[163] = 'ú';
             ExtOldToNewMap[164] = 'ñ';
             ExtOldToNewMap[165] = 'Ñ';
             ExtOldToNewMap[170] = 'Ø';
@@ -1303,7 +1308,8 @@ namespace JalmeTix
             ExtOldToNewMap[248] = '°';
 
             // Reverse lookup, indexed by character value. Every mapped character must be below 256
-            // to fit. When two bytes map to the same character, the later byte wins.
+            // to fit. Bytes not converted above keep their own value, so a converted character
+            // can also be its own byte (e.g. 'ú' is byte 163 and 250); then the later byte wins.
             ExtNewToOldMap = new char[256];
             for (int i = 0; i < 256; i++)
             {
