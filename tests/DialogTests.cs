@@ -17,7 +17,7 @@ namespace Tests
         public void OptionsOkSavesTheSettingsAndCancelChangesNothing()
         {
             string folder = Ui.NewFolder();
-            using (frmEcoWatchLite main = new frmEcoWatchLite())
+            using (frmEcoWatchLite main = Ui.NewMainWindow())
             {
                 main.Show();
                 ToolStripMenuItem options = Ui.Field<ToolStripMenuItem>(main, "optionsToolStripMenuItem");
@@ -102,7 +102,7 @@ namespace Tests
         [Fact]
         public void MyTemplateDialogSavesTheEditedTemplate()
         {
-            using (frmEcoWatchLite main = new frmEcoWatchLite())
+            using (frmEcoWatchLite main = Ui.NewMainWindow())
             {
                 main.Show();
                 EcoWatchLiteParameters before = Ui.Field<EcoWatchLiteParameters>(main, "DefaultParameters");
@@ -136,7 +136,7 @@ namespace Tests
         {
             string folder = Ui.NewFolder();
             string path = DatFile.Write(folder, "lake.dat", new[] { (ushort)ParaType.TempC, (ushort)ParaType.pH, (ushort)ParaType.Orp }, 2);
-            using (frmEcoWatchLite main = new frmEcoWatchLite())
+            using (frmEcoWatchLite main = Ui.NewMainWindow())
             {
                 main.Show();
                 EcoWatchLiteSettings settings = Ui.Field<EcoWatchLiteSettings>(main, "ecoWatchLiteSettings");

@@ -27,7 +27,7 @@ namespace Tests
         public void ExcelExportFillsTheTemplatePastColumnZ()
         {
             string folder = Ui.NewFolder();
-            using (frmEcoWatchLite main = new frmEcoWatchLite())
+            using (frmEcoWatchLite main = Ui.NewMainWindow())
             {
                 main.Show();
                 // One sensor per exclusive group but the date's, 30 of them (the file info shows up to

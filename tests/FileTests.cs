@@ -78,7 +78,7 @@ namespace Tests
             string folder = Ui.NewFolder();
             string path = DatFile.Write(folder, "lake.dat", sensors, 6);
             File.WriteAllText(Path.Combine(folder, "notes.dat"), "not data");
-            using (frmEcoWatchLite main = new frmEcoWatchLite())
+            using (frmEcoWatchLite main = Ui.NewMainWindow())
             {
                 main.Show();
                 SetUploadFolder(main, folder);
@@ -141,7 +141,7 @@ namespace Tests
             string path = DatFile.Write(folder, "lake.dat", sensors, 3);
             string csv = Path.Combine(folder, "lake.csv");
             string sep = System.Globalization.CultureInfo.CurrentCulture.TextInfo.ListSeparator;
-            using (frmEcoWatchLite main = new frmEcoWatchLite())
+            using (frmEcoWatchLite main = Ui.NewMainWindow())
             {
                 main.Show();
                 SetUploadFolder(main, folder);

@@ -79,6 +79,14 @@ namespace Tests
             }
         }
 
+        /// <summary>The main window as a first start makes it: no saved settings or template.</summary>
+        public static EcoWatch_Lite.frmEcoWatchLite NewMainWindow()
+        {
+            string settings = Path.Combine(ProductFolder, "settings");
+            if (Directory.Exists(settings)) Directory.Delete(settings, true);
+            return new EcoWatch_Lite.frmEcoWatchLite();
+        }
+
         public static string NewFolder()
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));

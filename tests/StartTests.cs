@@ -12,7 +12,7 @@ namespace Tests
         [Fact]
         public void MainWindowStartsAndCreatesItsFolders()
         {
-            using (frmEcoWatchLite main = new frmEcoWatchLite())
+            using (frmEcoWatchLite main = Ui.NewMainWindow())
             {
                 main.Show();
                 string folderBase = Ui.ProductFolder;
