@@ -11,4 +11,4 @@ cp "${NUGET_PACKAGES:-$HOME/.nuget/packages}"/xunit.runner.console/2.9.3/tools/n
 export MONO_IOMAP=all
 export LD_PRELOAD="$PWD/tests/bin/Release/net48/libptyioctl.so"   # a pty as a serial port (stubs/native/ptyioctl.c)
 export HOME="$(mktemp -d)"   # the tests' own home: the program writes ~/TALRAREL there
-xvfb-run -a -s "-screen 0 1280x1024x24" mono tests/bin/Release/net48/xunit.console.exe tests/bin/Release/net48/Tests.dll -parallel none
+xvfb-run -a -s "-screen 0 1280x1024x24" mono tests/bin/Release/net48/xunit.console.exe tests/bin/Release/net48/Tests.dll -parallel none -noshadow

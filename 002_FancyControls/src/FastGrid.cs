@@ -128,9 +128,9 @@ namespace FancyControls
             int rowsToDraw = Math.Min(rowsThatCanFitOnScreen, this._RowCount - topRow);
             // Refreshed on every paint so the range follows RowCount and resizing. Value tops out
             // at Maximum - LargeChange + 1; for example, 100 rows with 12 visible allows a top row
-            // of 89.
+            // of 88, so the last screen ends with the last row.
             this.vScrollBar1.LargeChange = rowsThatCanFitOnScreen;
-            this.vScrollBar1.Maximum = this._RowCount;
+            this.vScrollBar1.Maximum = this._RowCount - 1;
 
             SolidBrush fgBrush = new SolidBrush(Color.Black);
             for (int r = 0; r < rowsToDraw; r++)

@@ -312,11 +312,12 @@ namespace JalmeTix
             string server = ServerAddress();
             btnUpdate.Enabled = false;
             stopUpdate = false;
-            fancyProgressBar1.ProgressSoFar(0);
+            fancyProgressBar1.Start();
+            fancyProgressBar1.Value = 0f;
             threadUpdate = new Thread(() =>
             {
                 ShowStatus(Update(file, server));
-                UI(() => { btnUpdate.Enabled = lstFiles.SelectedItem != null; });
+                UI(() => { fancyProgressBar1.Stop(); btnUpdate.Enabled = lstFiles.SelectedItem != null; });
             });
             threadUpdate.IsBackground = true;
             threadUpdate.Start();
@@ -416,8 +417,8 @@ namespace JalmeTix
                     if (answer == 0) return "No answer from the instrument (record " + (i + 1) + " of " + records.Count + ").";
                     if (++tries > MaxResends) return "The instrument refused record " + (i + 1) + " of " + records.Count + ".";
                 }
-                float percent = 100f * (i + 1) / records.Count;
-                UI(() => fancyProgressBar1.ProgressSoFar(percent));
+                float fraction = (float)(i + 1) / records.Count;
+                UI(() => fancyProgressBar1.Value = fraction);
             }
             return "Update complete.";
         }

@@ -146,7 +146,7 @@ namespace MiscLib {
 	                fj = fj + fd * fc;
 	                fk = fk + y[n];
 	                fl = fl + y[n] * fb;
-	                fm = nn * y[n] * fb;
+	                fm = fm + nn * y[n] * fb;
 	                fn = fn + fd * y[n] * fb;
                 }
                 fo = num * ff - fe * fe;
