@@ -137,3 +137,72 @@ namespace Tests
         }
     }
 }
+
+namespace Tests
+{
+    using EcoWatch_Lite;
+
+    public class ConnectionWindowTests : IClassFixture<UpdateStandIns>
+    {
+        readonly UpdateStandIns standIns;
+        public ConnectionWindowTests(UpdateStandIns standIns) { this.standIns = standIns; }
+
+        static void SetPort(frmEcoWatchLite main, string port)
+        {
+            EcoWatchLiteSettings settings = Ui.Field<EcoWatchLiteSettings>(main, "ecoWatchLiteSettings");
+            settings.CommSettings.PortName = port;
+            settings.FileUpload.DirPath = Ui.NewFolder();
+            Ui.Call(main, "UpdateEcoWatchLiteSettings", settings);
+        }
+
+        static string Screen(LiteTerminal terminal) { return new string(Ui.Field<char[]>(terminal, "TerminalBuffer")); }
+
+        [Fact]
+        public void NewConnectionShowsTheInstrumentsMenuAndKeepsTheTextSize()
+        {
+            using (frmEcoWatchLite main = Ui.NewMainWindow())
+            {
+                main.Show();
+                SetPort(main, standIns.Line + "/port");
+                Ui.Field<ToolStripMenuItem>(main, "newToolStripMenuItem").PerformClick();
+                TerminalAndUpdater window = main.MdiChildren.OfType<TerminalAndUpdater>().Single();
+                LiteTerminal terminal = Ui.Field<LiteTerminal>(window, "liteTerminal");
+                Ui.Field<ToolStripMenuItem>(terminal, "toolStripMenuItemTypeMenu").PerformClick();
+                Assert.True(Ui.WaitFor(() => Screen(terminal).Contains("Select option (0 for previous menu)")));
+                Ui.Field<ToolStripMenuItem>(terminal, "toolStripMenuItemTextSizePlus").PerformClick();
+                Assert.Equal(11, ObjectCopier.LoadFromFile(default(EcoWatchLiteSettings), Path.Combine(Ui.ProductFolder, "settings", "Settings.txt")).TerminalSettings.FontSize);
+
+                // Closing the window releases the port: a second connection opens it again.
+                window.Close();
+                Assert.True(Ui.WaitFor(() => main.MdiChildren.Length == 0));
+                Ui.Field<ToolStripMenuItem>(main, "newToolStripMenuItem").PerformClick();
+                Assert.Single(main.MdiChildren.OfType<TerminalAndUpdater>());
+                main.MdiChildren[0].Close();
+                Ui.WaitFor(() => main.MdiChildren.Length == 0);
+            }
+        }
+
+        [Fact]
+        public void ASavedPortThatDoesNotOpenIsChosenAgainOrNothingOpens()
+        {
+            using (frmEcoWatchLite main = Ui.NewMainWindow())
+            {
+                main.Show();
+                SetPort(main, "/dev/ttyNOPE");
+                ToolStripMenuItem newConnection = Ui.Field<ToolStripMenuItem>(main, "newToolStripMenuItem");
+                Ui.Answering(dialog => ((Button)Ui.Find(dialog, "btnCancel")).PerformClick(), () => newConnection.PerformClick());
+                Assert.Empty(main.MdiChildren);
+
+                Ui.Answering(dialog =>
+                {
+                    Ui.Find(dialog, "cboCommPorts").Text = standIns.Line + "/port";
+                    ((Button)Ui.Find(dialog, "btnOK")).PerformClick();
+                }, () => newConnection.PerformClick());
+                Assert.Equal(standIns.Line + "/port", Ui.Field<EcoWatchLiteSettings>(main, "ecoWatchLiteSettings").CommSettings.PortName);
+                Assert.Single(main.MdiChildren.OfType<TerminalAndUpdater>());
+                main.MdiChildren[0].Close();
+                Ui.WaitFor(() => main.MdiChildren.Length == 0);
+            }
+        }
+    }
+}
