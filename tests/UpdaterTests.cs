@@ -166,6 +166,8 @@ namespace Tests
                 SetPort(main, standIns.Line + "/port");
                 Ui.Field<ToolStripMenuItem>(main, "newToolStripMenuItem").PerformClick();
                 TerminalAndUpdater window = main.MdiChildren.OfType<TerminalAndUpdater>().Single();
+                // The window's menu merges into the main menu, its Instrument update item included.
+                Assert.Contains(Ui.Field<MenuStrip>(main, "menuStrip1").Items.Cast<ToolStripItem>(), i => i.Text == "Instrument update" && i.Visible && i.Enabled);
                 LiteTerminal terminal = Ui.Field<LiteTerminal>(window, "liteTerminal");
                 Ui.Field<ToolStripMenuItem>(terminal, "toolStripMenuItemTypeMenu").PerformClick();
                 Assert.True(Ui.WaitFor(() => Screen(terminal).Contains("Select option (0 for previous menu)")));

@@ -96,7 +96,7 @@ namespace EcoWatch_Lite
             this.instrumentUpdateToolStripMenuItem.MergeIndex = 6;
             this.instrumentUpdateToolStripMenuItem.Name = "instrumentUpdateToolStripMenuItem";
             this.instrumentUpdateToolStripMenuItem.Size = new System.Drawing.Size(118, 22);
-            this.instrumentUpdateToolStripMenuItem.Text = "Instrument Update";
+            this.instrumentUpdateToolStripMenuItem.Text = "Instrument update";
             this.instrumentUpdateToolStripMenuItem.Click += new System.EventHandler(this.instrumentUpdateToolStripMenuItem_Click);
             // 
             // statusStrip1

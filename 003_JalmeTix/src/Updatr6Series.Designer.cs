@@ -77,6 +77,7 @@ namespace JalmeTix
             // fancyProgressBar1
             // 
             this.fancyProgressBar1.Name = "fancyProgressBar1";
+            this.fancyProgressBar1.Value = 0F;
             this.fancyProgressBar1.Anchor = System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
             this.fancyProgressBar1.Location = new System.Drawing.Point(116, 194);
             this.fancyProgressBar1.Size = new System.Drawing.Size(312, 24);

@@ -81,7 +81,7 @@ namespace FileDialogExtenders
 
         private void BuildForm()
         {
-            form = new Form { Name = "FileDialog", Text = FileDlgCaption, Size = new Size(900, 520), StartPosition = FormStartPosition.CenterParent,
+            form = new Form { Name = "FileDialog", Text = FileDlgCaption, Size = new Size(900, 520), StartPosition = FormStartPosition.CenterScreen,
                               MinimizeBox = false, MaximizeBox = false, ShowInTaskbar = false };
             txtFolder = new TextBox { Dock = DockStyle.Fill, ReadOnly = true };
             Button btnUp = new Button { Text = "Up", Dock = DockStyle.Right, Width = 60 };
