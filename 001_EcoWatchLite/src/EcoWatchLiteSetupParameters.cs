@@ -68,7 +68,7 @@ namespace EcoWatch_Lite
                 cboUnits.SelectedIndex = cboUnits.Items.Cast<UnitChoice>().ToList().FindIndex(u => u.Type == p.Type);
                 txtName.Text = p.NewName;
                 txtUnits.Text = p.NewUnits;
-                lblOriginal.Text = "Original: " + p.OriginalName + " " + p.OriginalUnits + (p.State() == 0 ? "" : " (renamed)");
+                ShowOriginal(p);
             }
             cboUnits.Enabled = any && Item(parameters.SelectedParams[row]).NumInGroup > 1;
             txtName.Enabled = txtUnits.Enabled = any;
@@ -156,8 +156,12 @@ namespace EcoWatch_Lite
             filling = true;
             lstSelected.Items[row] = parameters.ParaList.Items[index].ToString();
             filling = false;
-            lblOriginal.Text = "Original: " + parameters.ParaList.Items[index].OriginalName + " " + parameters.ParaList.Items[index].OriginalUnits +
-                (parameters.ParaList.Items[index].State() == 0 ? "" : " (renamed)");
+            ShowOriginal(parameters.ParaList.Items[index]);
+        }
+
+        private void ShowOriginal(Parameter p)
+        {
+            lblOriginal.Text = "Original: " + p.OriginalName + " " + p.OriginalUnits + (p.State() == 0 ? "" : " (renamed)");
         }
 
         private void lstSelected_SelectedIndexChanged(object sender, EventArgs e)

@@ -289,7 +289,7 @@ namespace JalmeTix
                 foreach (ManifestHexFileInfo file in manifest.files)
                     if (file.Lang == language && enabledReleases.Contains(file.Release)) lstFiles.Items.Add(file);
             }
-            btnUpdate.Enabled = lstFiles.SelectedItem != null && (threadUpdate == null || !threadUpdate.IsAlive);
+            lstFiles_SelectedIndexChanged(lstFiles, EventArgs.Empty);
         }
 
         private void cboLanguage_SelectedIndexChanged(object sender, EventArgs e)
