@@ -118,7 +118,7 @@ namespace FileDialogExtenders
                 e.SuppressKeyPress = true;
                 string typed = FullPath(txtFileName.Text);
                 if (Directory.Exists(typed)) { ShowFolder(typed); txtFileName.Text = ""; return; }
-                if (File.Exists(typed)) ChooseFile(typed);
+                if (File.Exists(typed)) { ShowFolder(Path.GetDirectoryName(typed)); ChooseFile(typed); }
                 if (btnOK.Enabled) Accept();
             };
             cboFilter = new ComboBox { Dock = DockStyle.Right, Width = 200, DropDownStyle = ComboBoxStyle.DropDownList };
