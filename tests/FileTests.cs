@@ -23,6 +23,10 @@ namespace Tests
             Assert.Equal(sensors, file.ChannelRecords.Select(c => c.Sen).ToArray());
             Assert.Equal(5, file.NumRecords);
             Assert.Equal(DatFile.Value(4, 2), file.DataRecords[4].Data[2]);
+
+            // A file that another program holds open for reading only still loads.
+            string held = DatFile.Write(Ui.NewFolder(), "held.dat", sensors, 2);
+            using (File.Open(held, FileMode.Open, FileAccess.Read, FileShare.Read)) Assert.True(file.LoadFile(held));
         }
 
         [Fact]
@@ -122,12 +126,13 @@ namespace Tests
             Assert.Equal(folder, control.RecentFolders[0]);
         }
 
-        /// <summary>File > Export > CSV, the dialog answered with the proposed name.</summary>
-        static string ExportCsv(frmEcoWatchLite main)
+        /// <summary>File > Export > CSV, the dialog answered with the proposed name (and separate date/time ticked or not).</summary>
+        static string ExportCsv(frmEcoWatchLite main, bool? separate = null)
         {
             string saved = null;
             Ui.Answering(dialog =>
             {
+                if (separate != null) ((CheckBox)Ui.Find(dialog, "checkBox1")).Checked = separate.Value;
                 saved = Path.Combine(((TextBox)dialog.Controls.Find("txtFileName", true)[0]).Text);
                 ((Button)Ui.Find(dialog, "btnOK")).PerformClick();
             }, () => Ui.Field<ToolStripMenuItem>(main, "CSVExportToolStripMenuItem").PerformClick());
@@ -160,6 +165,10 @@ namespace Tests
                 lines = File.ReadAllLines(csv);
                 Assert.StartsWith("\"Date\"" + sep + "\"Time\"" + sep + "\"Temp\"", lines[0]);
                 Assert.StartsWith("\"05/17/24\"" + sep + "\"08:30:00\"" + sep, lines[4]);
+
+                // The dialog's check box decides this export, whatever the setting.
+                ExportCsv(main, separate: false);
+                Assert.StartsWith("\"Date Time\"" + sep + "\"Temp\"", File.ReadAllLines(csv)[0]);
             }
         }
     }

@@ -67,11 +67,13 @@ namespace EcoWatch_Lite
             {
                 return false;
             }
+            System.IO.BinaryReader binReader = null;
             try
             {
                 // BinaryReader's default UTF-8 encoding governs ReadChar and PeekChar, so the
-                // single-byte record codes are read as characters.
-                System.IO.BinaryReader binReader = new System.IO.BinaryReader(System.IO.File.Open(path, System.IO.FileMode.Open));
+                // single-byte record codes are read as characters. The file is only read, and
+                // may be read-only or open in another program.
+                binReader = new System.IO.BinaryReader(System.IO.File.Open(path, System.IO.FileMode.Open, System.IO.FileAccess.Read, System.IO.FileShare.ReadWrite));
                 char rcode;
                 int i;
                 int peek;
@@ -165,6 +167,7 @@ namespace EcoWatch_Lite
             }
             catch
             {
+                if (binReader != null) binReader.Close();
                 return false;
             }
 

@@ -39,9 +39,8 @@ namespace EcoWatch_Lite
 			for (int colIndex = 0; colIndex < numCols; ++colIndex)
 				maxWidth[colIndex] = 0;
 			items = 0;
-			// Room for 50 rows. There are ten fixed rows plus one per channel, so more than 40
-			// channels overflow the array.
-			matrixData = new string[50, numCols];
+			// Room for the ten fixed rows plus one per channel.
+			matrixData = new string[10 + pc6000File.ChannelRecords.Length, numCols];
 
 			ShowItem("Model", pc6000File.Header.Instr.ToString());
 			ShowItem("ID", pc6000File.Header.Serno);
@@ -108,6 +107,7 @@ namespace EcoWatch_Lite
 				int thisWidth = 16 + (int)(.5f + g.MeasureString(matrixData[items, n], dataGridView1.Font).Width);
 				maxWidth[n] = Math.Max(maxWidth[n], thisWidth);
 			}
+			g.Dispose();
 			++items;
 		}
 

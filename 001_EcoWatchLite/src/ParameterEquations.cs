@@ -475,7 +475,7 @@ namespace EcoWatch_Lite
             if (sal15 < 5)
             {
                 float sal_lowtemp = (0.0080f / (160000f * RT * RT + 600f * RT + 1f))
-                    + (0.0005f * cCond_t / ((1000f * RT + 10f) * RT_sqroot + 1f));
+                    + (0.0005f * cCond_t / ((1000f * RT + 10f) * RT_sqroot + 100f * RT + 1f));
                 return sal15 - sal_lowtemp;
             }
             else

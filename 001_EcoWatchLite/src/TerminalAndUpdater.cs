@@ -119,7 +119,8 @@ namespace EcoWatch_Lite
             liteTerminal.SetUploadFolder(s.FileUpload.DirPath);
             liteTerminal.SetFontSize(s.TerminalSettings.FontSize);
 
-            updatr6Series.SetEnabledReleases(s.EnabledReleases(secretkey));
+            EnabledReleases = s.EnabledReleases(secretkey);
+            updatr6Series.SetEnabledReleases(EnabledReleases);
             // The local server is used only in advanced mode, matching the check in
             // updatr6SeriesOpen.
             updatr6Series.SetUseLocalServer(AdvancedMode && s.UseLocalServer);

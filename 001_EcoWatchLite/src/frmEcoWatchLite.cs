@@ -1103,7 +1103,8 @@ namespace EcoWatch_Lite
             gr.DrawLine(linePen, 0, lineY, label1.Width, lineY);
             int lineSpacing = (int)(0.5 + gr.MeasureString("A\r\nA", font).Height - gr.MeasureString("A", font).Height);
 
-            gr.DrawLine(new Pen(Color.Yellow), label1.Width / 2, lineSpacing, label1.Width, lineSpacing);
+            using (Pen yellowPen = new Pen(Color.Yellow)) gr.DrawLine(yellowPen, label1.Width / 2, lineSpacing, label1.Width, lineSpacing);
+            linePen.Dispose(); drawBrush.Dispose(); font.Dispose(); fontFamily.Dispose(); brush.Dispose();
         }
 
         private void openToolStripMenuItem_Click(object sender, EventArgs e)

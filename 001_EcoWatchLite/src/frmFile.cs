@@ -163,6 +163,7 @@ namespace EcoWatch_Lite
 
                 dgvFile.Columns[col].Width = colWidth[col];
             }
+            g.Dispose();
 
             // Name it
             for (col = 0; col < numCols; col++)
@@ -514,6 +515,7 @@ namespace EcoWatch_Lite
         {
             string ext = "csv";
             string filename;
+            bool separateDateTime;
             using (PC6000SaveFileDialogControl saveFileDialog1 = new PC6000SaveFileDialogControl())
             {
                 saveFileDialog1.FileDlgShowRecentFolders = true;
@@ -535,6 +537,9 @@ namespace EcoWatch_Lite
                 filename = saveFileDialog1.MSDialog.FileName;
 
                 ecoWatchLiteSettings.RecentFolders = saveFileDialog1.RecentFolders;
+                // The check box decides the date/time columns of this export only.
+                separateDateTime = this.ecoWatchLiteSettings.SeparateDateTime;
+                this.ecoWatchLiteSettings.SeparateDateTime = saveFileDialog1.FileDlgCheckBox1Checked;
             }
 
             {
@@ -543,6 +548,7 @@ namespace EcoWatch_Lite
                                           ObjectCopier.Clone<EcoWatchLiteParameters>(parameters));
                 CleanUpFileParameters(reportParameters);
                 LoadMatrixData(reportParameters);
+                this.ecoWatchLiteSettings.SeparateDateTime = separateDateTime;
 
                 int row;
                 int col;
