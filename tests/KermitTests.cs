@@ -123,6 +123,18 @@ namespace Tests
                 }
                 Ui.WaitFor(() => false, 500);
                 Assert.Equal(File.ReadAllBytes(sentFile), File.ReadAllBytes(Path.Combine(upload, "lake01.dat")));
+
+                // A line wider than the window is drawn, and an indented menu entry is clickable
+                // where it is drawn.
+                using (FileStream peer = new FileStream(folder + "/peer", FileMode.Open, FileAccess.Write))
+                {
+                    byte[] text = Encoding.ASCII.GetBytes("\r\n" + new string('x', 300) + "\r\n   1-Status   2-File\r\nSelect option (0 for previous menu): ");
+                    peer.Write(text, 0, text.Length);
+                }
+                Assert.True(Ui.WaitFor(() => new string(Ui.Field<char[]>(terminal, "TerminalBuffer")).Contains("Select option")));
+                Assert.True(Ui.WaitFor(() => Ui.Field<int>(terminal, "numHotSpots") > 0));
+                LiteTerminal.HotSpot status = Ui.Field<LiteTerminal.HotSpot[]>(terminal, "hotSpots").Take(Ui.Field<int>(terminal, "numHotSpots")).Single(h => h.key == '1');
+                Assert.True(status.XLow >= 3 * Ui.Field<float>(terminal, "TerminalCharWidth"));
                 terminal.CloseLT(() => { });
                 socat.Kill();
             }

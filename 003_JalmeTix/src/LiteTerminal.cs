@@ -164,6 +164,7 @@ namespace JalmeTix
             intTextFont = fontSize;
             toolStripMenuItemTextSizePlus.Enabled = fontSize < MaxTextSize;
             toolStripMenuItemTextSizeMinus.Enabled = fontSize > MinTextSize;
+            if (fontTerminal != null) { fontTerminal.Dispose(); fontTerminalHover.Dispose(); }
             fontTerminal = new Font("Courier New", fontSize, FontStyle.Bold);
             fontTerminalHover = new Font("Courier New", fontSize, FontStyle.Bold | FontStyle.Underline);
             RedoBmp();
@@ -506,12 +507,12 @@ namespace JalmeTix
                         else
                         {
                             // A menu entry is a digit or uppercase letter followed by '-', either
-                            // at the start of the line or after a space. Each entry adds a keyed
-                            // segment and a plain one. For now the keyed segment's strLength holds
-                            // the entry's start offset; the backward pass below turns the offsets
-                            // into lengths.
+                            // at the start of the line or after a space. Segment 0 is the plain
+                            // text before the first entry; each entry adds a keyed segment and a
+                            // plain one. For now the keyed segment's strLength holds the entry's
+                            // start offset; the backward pass below turns the offsets into lengths.
                             char[] cLine = sText.ToCharArray();
-                            int lhsindex = 0;
+                            int lhsindex = 1;
 
                             // MENU Handler
                             // search for ' c-' (or at beginning of line).  c is a digit or an upper case letter.
@@ -529,15 +530,16 @@ namespace JalmeTix
                                     if (IsMenuCharacter(cLine[loc - 1]))
                                     {
                                         foundHotSpots = true;
+                                        if (lhsindex == 1) LineHotSpot[0].strLength = loc - 1;
                                         LineHotSpot[lhsindex].key = cLine[loc - 1];
                                         LineHotSpot[lhsindex++].strLength = loc - 1;
                                         LineHotSpot[lhsindex++].key = '\0';
-                                        numLineHotspots += 2;
+                                        numLineHotspots = lhsindex;
                                     }
                                 }
                             }
                             // strip the trailing blanks
-                            for (int i = sText.Length; lhsindex > 0;)
+                            for (int i = sText.Length; lhsindex > 1;)
                             {
                                 lhsindex -= 2;
                                 int blankstart = LineHotSpot[lhsindex].strLength;
@@ -598,6 +600,7 @@ namespace JalmeTix
                     g.DrawString(sText, fontTerminal, RedTextBrush, TextPt1);
                 }
             }
+            whiteBrush.Dispose(); hotSpotBrush.Dispose(); RedTextBrush.Dispose();
         }
 
         // returns true and sets lineHotSpot/numLineHotspots if found
@@ -1094,7 +1097,7 @@ namespace JalmeTix
                 r = row;
 
                 numHotSpots = 0;
-                for (int screenRow = 0; screenRow < screenRows; screenRow++)
+                for (int screenRow = 0; screenRow < screenRows && bmpTerminalBuffer != null; screenRow++)
                 {
                     ScreenRow = screenRow;
                     PrintRow(g, r);
@@ -1109,12 +1112,13 @@ namespace JalmeTix
 
 
             // Border
-            Pen p = new Pen(new SolidBrush(Focused ? TerminalTextColor() : TerminalBackColor()));
-            for (int i = 0; i < BorderSize; i++)
+            Pen p = new Pen(Focused ? TerminalTextColor() : TerminalBackColor());
+            for (int i = 0; i < BorderSize && bmpTerminalBuffer != null; i++)
             {
                 g.DrawRectangle(p,
                     i, i, dbpnlPlaceHolder.Width - 1 - 2 * i, dbpnlPlaceHolder.Height - 1 - 2 * i);
             }
+            p.Dispose();
             g.Dispose();
 
             if (bmpTerminalBuffer != null)
@@ -1133,6 +1137,7 @@ namespace JalmeTix
             LinearGradientBrush linear_brush = new LinearGradientBrush(rect,
                 color1, color2, LinearGradientMode.ForwardDiagonal);
             g.FillRectangle(linear_brush, x, y, w, h);
+            linear_brush.Dispose();
         }
         /// <summary>
         /// Draws or erases the underline cursor on the back bitmap. Erasing is done by painting in
@@ -1435,8 +1440,8 @@ namespace JalmeTix
             }
         }
         /// <summary>
-        /// With no active status, painting the popup hides it and cycles the port by closing and
-        /// reopening it.
+        /// With no active status, painting the popup hides it and cycles the port by closing it
+        /// and reopening it once the close has finished.
         /// </summary>
         void dbpnlKermitStatus_Paint(object sender, PaintEventArgs e)
         {
@@ -1445,8 +1450,8 @@ namespace JalmeTix
                 dbpnlKermitStatus.Visible = false;
                 fancyProgressBar1.Visible = false;
                 buttonCancel.Visible = false;
-                CloseLT(delegate() { ; });
-                SafeOpen();
+                if (!CloseLT(delegate() { Showing = !SafeOpen(); }))
+                    Showing = !SafeOpen();
                 return;
             }
             Graphics g = e.Graphics;
