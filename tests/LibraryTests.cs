@@ -28,9 +28,13 @@ namespace Tests
             Assert.Equal(0f, Misc.floatVal("abc"));
             Assert.Equal(255, Misc.HexVal("ff"));
             Assert.Equal(0, Misc.HexVal("xyz"));
+            System.Globalization.CultureInfo culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try { Assert.Equal(3.5f, Misc.floatVal("3.5 C")); }
+            finally { System.Threading.Thread.CurrentThread.CurrentCulture = culture; }
             Assert.Equal("ff", Misc.Hex(255));
             Assert.Equal("10000", Misc.Hex(65536L));
-            Assert.Equal("COM3", Misc.Word("  COM3 (USB)".Trim()));
+            Assert.Equal("COM3", Misc.Word("  COM3 (USB)"));
             Assert.Equal("", Misc.Word(" "));
         }
 
@@ -94,6 +98,30 @@ namespace Tests
             Assert.StartsWith("bad record type", LoadHex(new[] { Rec(7, 0) }, out image, out info));
             info = new Misc.AddrInfo();
             Assert.StartsWith("file not found", Misc.LoadHex("/no/such.hex", false, null, ref image, ref info));
+        }
+
+        /// <summary>
+        /// The peer end of a pty pair is never read, so writes to the port stall and time out: the
+        /// send thread stops, and a Write waiting on the full send buffer returns.
+        /// </summary>
+        [Fact]
+        public void SerialPortHelperStopsSendingWhenAWriteTimesOut()
+        {
+            string folder = Ui.NewFolder();
+            using (System.Diagnostics.Process socat = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("socat", "pty,raw,echo=0,link=" + folder + "/port pty,raw,echo=0,link=" + folder + "/peer") { UseShellExecute = false }))
+            using (System.IO.Ports.SerialPort port = new System.IO.Ports.SerialPort(folder + "/port") { WriteTimeout = 500 })
+            {
+                try
+                {
+                    Assert.True(Ui.WaitFor(() => File.Exists(folder + "/port")));
+                    SerialPortHelper helper = new SerialPortHelper(port);
+                    helper.Open();
+                    System.Threading.Tasks.Task write = System.Threading.Tasks.Task.Run(() => helper.Write(new byte[1 << 20], 0, 1 << 20));
+                    Assert.True(write.Wait(30000));
+                    Assert.True(Ui.WaitFor(() => !helper.IsRunning()));
+                }
+                finally { socat.Kill(); }
+            }
         }
 
         [Serializable]
@@ -221,6 +249,9 @@ namespace Tests
             MathFit.PolyFit(10, x, y, out fit, 2, out error);
             Assert.False(error);
             for (int i = 0; i < 3; i++) Assert.Equal(co[i], fit[i], 6);
+            // All x at zero: the sums of x are zero, so the system has no solution.
+            MathFit.PolyFit(10, new double[10], y, out fit, 2, out error);
+            Assert.True(error);
         }
 
         [Fact]

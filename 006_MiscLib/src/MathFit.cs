@@ -64,6 +64,7 @@ namespace MiscLib {
             try {
                 for (j = 0; j < deg; j++) {
                     double dtemp = Mat[j, j];
+                    if (dtemp == 0) { throw new System.DivideByZeroException(); }
                     for (z = 0; z < deg; z++) {
                         Mat[j, z] /= dtemp;
                     }

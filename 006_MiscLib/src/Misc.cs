@@ -43,7 +43,7 @@ namespace MiscLib {
         /// and returns the first contiguous non-whitespace string
         /// </summary>
         public static string Word(string s) {
-            Match m = Regex.Match(s, @"^\S+");
+            Match m = Regex.Match(s, @"\S+");
             if(!m.Success) {
                 return "";
             }
@@ -97,7 +97,7 @@ namespace MiscLib {
             }
             if(!match.Success) { return 0; }
             if(match.Value == "") { return 0f; } // -. (invalid)
-            return float.Parse(match.Value);
+            return float.Parse(match.Value, System.Globalization.CultureInfo.InvariantCulture);
         }
 
         /// <summary>
@@ -168,6 +168,7 @@ namespace MiscLib {
 
         public static string ReadHexLine(StreamReader infile, ref HexLine hexLine, ref long RunningPosition) {
             string l = infile.ReadLine();
+            if(l == null) { return "missing EOF record"; }
             RunningPosition += l.Length + 2;
             if(!l.StartsWith(":")) {
                 return "line doesn't start with ':'\r\n" + l;
@@ -185,6 +186,9 @@ namespace MiscLib {
                 int b = HexVal(l.Substring(9 + ff * 2, 2));
                 hexLine.dat[ff] = (byte)b;
                 checksum = (checksum + b) & 0xff;
+            }
+            if(((checksum + HexVal(l.Substring(9 + hexLine.n * 2, 2))) & 0xff) != 0) {
+                return "checksum error in line:\r\n" + l;
             }
             return "";
 
@@ -213,7 +217,8 @@ namespace MiscLib {
             
             // Read the line out of the file
             if(infile is StreamReader) {
-                ReadHexLine((StreamReader)infile, ref hexLine, ref RunningPosition);
+                string lineError = ReadHexLine((StreamReader)infile, ref hexLine, ref RunningPosition);
+                if(lineError != "") { return lineError; }
             } else if(infile is Stream) {
                 ReadHexLine((Stream)infile, ref hexLine, ref RunningPosition);
             } else if(infile is System.Security.Cryptography.CryptoStream) {
@@ -237,7 +242,7 @@ namespace MiscLib {
                 }
                 break;
             case 4:			// record segment
-                uint ulba = Dat2UInt32(hexLine.dat);
+                uint ulba = (uint)(hexLine.dat[0] * 256 + hexLine.dat[1]);
                 if(ulba != 0) {
                     return "ULBA value not zero:\r\n" + ulba.ToString();
                 }
@@ -297,7 +302,7 @@ namespace MiscLib {
                 infile = new StreamReader(fn);
             }
 
-            var hexLine = new Misc.HexLine(32);
+            var hexLine = new Misc.HexLine(256);
             addrInfo.segoffset = 0x0000; // hardcode to 0
             string errors = "";
             long RunningPosition = 0;

@@ -42,9 +42,9 @@ namespace MiscLib {
                 throw new ArgumentException("The type must be serializable.", "source");
             }
             XmlSerializer ser = new XmlSerializer(typeof(T));
-            StreamWriter sw = new StreamWriter(filePath);
-            ser.Serialize(sw, source);
-            sw.Close();
+            using(StreamWriter sw = new StreamWriter(filePath)) {
+                ser.Serialize(sw, source);
+            }
         }
 
         public static T LoadFromFile<T>(this T source, string filePath) {

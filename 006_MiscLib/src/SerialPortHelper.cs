@@ -99,7 +99,8 @@ namespace MiscLib {
             while(runSendCommBytes && count > 0) {
                 int newInputIndex = NextRingIndex(ringBufferSendInputIndex, RINGBUFFERSENDSIZE);
                 while(newInputIndex == ringBufferSendOutputIndex) {
-                    // ring buffer is full
+                    // ring buffer is full; once the send thread has stopped, nothing drains it
+                    if(!runSendCommBytes) { return; }
                     System.Threading.Thread.Sleep(10);
                 }
                 ringBufferSend[ringBufferSendInputIndex] = buffer[offset++];
@@ -148,7 +149,7 @@ namespace MiscLib {
                         if(ringBufferSendOutputIndex >= RINGBUFFERSENDSIZE) {
                             ringBufferSendOutputIndex -= RINGBUFFERSENDSIZE;
                         }
-                    } catch(System.IO.IOException) {
+                    } catch(Exception e) when(e is System.IO.IOException || e is InvalidOperationException || e is TimeoutException) {
                         runSendCommBytes = false;
                     }
                 }
