@@ -333,6 +333,11 @@ namespace Tests
                 // The last value the user can scroll to.
                 bar.Value = bar.Maximum - bar.LargeChange + 1;
                 Assert.Equal(100 - 12, grid.TopRow);
+
+                // Lower than its scrollbar, the grid shows no rows.
+                grid.ClientSize = new Size(300, 1);
+                using (Bitmap bmp = new Bitmap(grid.Width, grid.Height)) grid.DrawToBitmap(bmp, grid.ClientRectangle);
+                Assert.Equal(0, bar.LargeChange);
             }
         }
     }

@@ -30,6 +30,9 @@ namespace FancyControls
         private static extern IntPtr CreateRoundRectRgn(int leftRect, int topRect, int rightRect,
         int bottomRect, int wEllipse, int hEllipse);
 
+        [DllImport("Gdi32.dll", EntryPoint = "DeleteObject")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
         private System.Drawing.Color backgroundNormal;
         private System.Drawing.Color backgroundHover;
         private System.Drawing.Color backgroundDown;
@@ -94,8 +97,13 @@ namespace FancyControls
         protected override void OnPaint(PaintEventArgs e)
         {
             Graphics g = e.Graphics;
-            // set our class region to a round rectangle
-            Region = Region.FromHrgn(CreateRoundRectRgn(0, 0, this.Width + 1, this.Height + 1, 3, 3));
+            // set our class region to a round rectangle; the region handle and the old region are
+            // released
+            IntPtr hrgn = CreateRoundRectRgn(0, 0, this.Width + 1, this.Height + 1, 3, 3);
+            Region oldRegion = Region;
+            Region = Region.FromHrgn(hrgn);
+            DeleteObject(hrgn);
+            if (oldRegion != null) oldRegion.Dispose();
             LinearGradientBrush br1 = new LinearGradientBrush(new Rectangle(0, 0, Width, Height),
                 Color.FromArgb(150, Color.White),
                 Color.FromArgb(50, Color.White),
@@ -103,12 +111,13 @@ namespace FancyControls
             // The brush spans the full height, but only the top half is filled. Alpha therefore
             // fades from 150 to about 100, not down to 50.
             g.FillRectangle(br1, 2, 2, Width - 6, Height / 2 - 3);
+            br1.Dispose();
             g.DrawRectangle(p, 0, 0, Width - 3, Height - 3);
             // The width is measured without MeasureString's padding so the text really centres.
             // The height comes from "A" so it does not depend on the label's characters.
             int w = (int)MeasureStringWidthWithoutBias(g, this.BtnText, this.Font);
             int h = (int)g.MeasureString("A", this.Font).Height;
-            g.DrawString(BtnText, this.Font, this.Enabled ? new SolidBrush(Color.Black) : new SolidBrush(Color.Gray), new Point((Width - w) / 2 - 2, (Height - h) / 2));
+            g.DrawString(BtnText, this.Font, this.Enabled ? Brushes.Black : Brushes.Gray, new Point((Width - w) / 2 - 2, (Height - h) / 2));
         }
 
         /// <summary>
@@ -163,6 +172,7 @@ namespace FancyControls
             {
                 components.Dispose();
             }
+            if (disposing) p.Dispose();
             base.Dispose(disposing);
         }
 

@@ -261,7 +261,7 @@ namespace FancyControls
             int height = Height;
 
             // border drawing, common to the two presentation modes
-            Pen border = new System.Drawing.Pen(new System.Drawing.SolidBrush(System.Drawing.Color.Black));
+            Pen border = System.Drawing.Pens.Black;
             Graphics g = e.Graphics;
 
             switch (this.viewMode)
@@ -303,15 +303,15 @@ namespace FancyControls
                         if (w < width)
                         {
                             // text
-                            g.DrawString(this.TextToShow(), this.Font, new SolidBrush(Color.White), new Point(x0 + (width - w) / 2, (int)(y0 + (height - h - 0.9f) / 2)));
+                            g.DrawString(this.TextToShow(), this.Font, Brushes.White, new Point(x0 + (width - w) / 2, (int)(y0 + (height - h - 0.9f) / 2)));
                         }
 
                     }
                     break;
                 case ProgressBarViewMode.History:                     // history presentation
-                    g.FillRectangle(new SolidBrush(Color.DeepPink), x0, y0, width, height);
+                    g.FillRectangle(Brushes.DeepPink, x0, y0, width, height);
                     g.DrawRectangle(border, x0, y0, width - 1, height - 1);
-                    g.DrawString(this.TextToShow(), this.Font, new SolidBrush(Color.White), new Point(0, 0));
+                    g.DrawString(this.TextToShow(), this.Font, Brushes.White, new Point(0, 0));
                     // X is each fraction relative to the latest one; y is time since the first
                     // sample, growing upward. For example, at half the span with a height of 32, y
                     // is 15. Plotting is skipped while either span is zero to avoid dividing by
@@ -343,6 +343,7 @@ namespace FancyControls
             Rectangle rect = new Rectangle(x, y-1, w, h+1);
             LinearGradientBrush lgb = new LinearGradientBrush(rect, color1, color2, LinearGradientMode.Vertical);
             g.FillRectangle(lgb, x, y, w, h);
+            lgb.Dispose();
         }
 
         /// <summary>

@@ -120,11 +120,12 @@ namespace FancyControls
             // inside the client area.
             rectangle.Width -= this.vScrollBar1.Width + 1;
             rectangle.Height -= this.hScrollBar1.Height + 1;
-            g.FillRectangle(new SolidBrush(Color.LightSteelBlue), rectangle);
-            g.DrawRectangle(new Pen(Color.Black), rectangle);
+            g.FillRectangle(Brushes.LightSteelBlue, rectangle);
+            g.DrawRectangle(Pens.Black, rectangle);
 
-            // Partial rows are not drawn. For example, 182 px at a rowHeight of 15 shows 12 rows.
-            int rowsThatCanFitOnScreen = rectangle.Height / this.rowHeight;
+            // Partial rows are not drawn. For example, 182 px at a rowHeight of 15 shows 12 rows;
+            // a client lower than the scrollbar shows none.
+            int rowsThatCanFitOnScreen = Math.Max(0, rectangle.Height / this.rowHeight);
             int rowsToDraw = Math.Min(rowsThatCanFitOnScreen, this._RowCount - topRow);
             // Refreshed on every paint so the range follows RowCount and resizing. Value tops out
             // at Maximum - LargeChange + 1; for example, 100 rows with 12 visible allows a top row
@@ -132,7 +133,7 @@ namespace FancyControls
             this.vScrollBar1.LargeChange = rowsThatCanFitOnScreen;
             this.vScrollBar1.Maximum = this._RowCount - 1;
 
-            SolidBrush fgBrush = new SolidBrush(Color.Black);
+            Brush fgBrush = Brushes.Black;
             for (int r = 0; r < rowsToDraw; r++)
             {
                 for (int c = 0; c < this._ColumnCount; c++)
@@ -158,6 +159,7 @@ namespace FancyControls
             {
                 components.Dispose();
             }
+            if (disposing) _font.Dispose();
             base.Dispose(disposing);
         }
 

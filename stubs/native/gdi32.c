@@ -1,6 +1,6 @@
 /* Stand-in for the Windows Gdi32 DLL (FancyButton's rounded region). Only CreateRoundRectRgn:
  * it builds the rounded rectangle as a region of libgdiplus, Mono's System.Drawing engine, whose
- * Region.FromHrgn takes such a handle as its own region object. */
+ * Region.FromHrgn copies such a handle; and DeleteObject, which frees that handle. */
 #include <dlfcn.h>
 #include <stddef.h>
 
@@ -37,4 +37,15 @@ void *CreateRoundRectRgn(int left, int top, int right, int bottom, int wEllipse,
     createRegion(path, &region);
     deletePath(path);
     return region;
+}
+
+int DeleteObject(void *region)
+{
+    static void *gdiplus;
+    int (*deleteRegion)(GpRegion *);
+
+    if (!gdiplus && !(gdiplus = dlopen("libgdiplus.so.0", RTLD_LAZY)) && !(gdiplus = dlopen("libgdiplus.so", RTLD_LAZY)))
+        return 0;
+    deleteRegion = (int (*)(GpRegion *))dlsym(gdiplus, "GdipDeleteRegion");
+    return deleteRegion && deleteRegion(region) == 0;
 }
