@@ -203,9 +203,11 @@ namespace MiscLib
             // Plug and Play devices whose caption holds "(COM" supply readable names for the
             // ports.
             using (var searcher = new ManagementObjectSearcher("SELECT * FROM Win32_PnPEntity WHERE Caption like '%(COM%'"))
+            using (var found = searcher.Get())
             {
-                // ToList reads the WMI results now, before the searcher is disposed.
-                var ports = searcher.Get().Cast<ManagementBaseObject>().ToList().Select(p => p["Caption"].ToString());
+                // ToList reads the captions now, disposing each WMI object once read and the
+                // results and searcher after.
+                var ports = found.Cast<ManagementBaseObject>().Select(p => { using (p) return p["Caption"].ToString(); }).ToList();
 
                 // The query is deferred; it runs when enumerated, after the using block has ended.
                 // Ports with no matching device keep their bare name as the friendly name.

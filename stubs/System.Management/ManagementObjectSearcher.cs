@@ -7,7 +7,7 @@ using System.Collections.Generic;
 
 namespace System.Management
 {
-    public class ManagementBaseObject
+    public class ManagementBaseObject : IDisposable
     {
         private readonly Dictionary<string, object> properties = new Dictionary<string, object>();
 
@@ -15,13 +15,21 @@ namespace System.Management
         {
             get { return properties[propertyName]; }
         }
+
+        public void Dispose()
+        {
+        }
     }
 
-    public class ManagementObjectCollection : IEnumerable
+    public class ManagementObjectCollection : IEnumerable, IDisposable
     {
         public IEnumerator GetEnumerator()
         {
             return new ManagementBaseObject[0].GetEnumerator();
+        }
+
+        public void Dispose()
+        {
         }
     }
 
