@@ -1160,6 +1160,7 @@ namespace JalmeTix
                     y = ScreenRow * TerminalCharHeight + BorderSize;
 
                     g.FillRectangle(b, x, y + 0.8f * TerminalCharHeight, 0.8f * TerminalCharWidth - 1f, 0.2f * TerminalCharHeight - 1f);
+                    b.Dispose();
                     g.Dispose();
                 }
             }
@@ -1509,7 +1510,7 @@ namespace JalmeTix
 
             // draw a border around the status
             Brush brTextColor = Brushes.Black;
-            Pen pen = new Pen(new SolidBrush(Color.Black));
+            Pen pen = Pens.Black;
             g.DrawRectangle(pen, r.Left, r.Top, r.Width - 1, r.Height - 1);
 
             // draw the session information
