@@ -87,6 +87,14 @@ namespace Tests
             return new EcoWatch_Lite.frmEcoWatchLite();
         }
 
+        /// <summary>A pty pair from socat: folder/port for the program, folder/peer for the other end.</summary>
+        public static System.Diagnostics.Process PtyPair(string folder)
+        {
+            System.Diagnostics.Process socat = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("socat", "pty,raw,echo=0,link=" + folder + "/port pty,raw,echo=0,link=" + folder + "/peer") { UseShellExecute = false });
+            WaitFor(() => File.Exists(folder + "/port") && File.Exists(folder + "/peer"));
+            return socat;
+        }
+
         public static string NewFolder()
         {
             string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));

@@ -106,7 +106,7 @@ namespace Tests
         {
             string folder = Ui.NewFolder(), upload = Ui.NewFolder();
             string sentFile = DatFile.Write(folder, "lake01.dat", new ushort[] { 1, 6, 18 }, 200);
-            using (Process socat = Process.Start(new ProcessStartInfo("socat", "pty,raw,echo=0,link=" + folder + "/port pty,raw,echo=0,link=" + folder + "/peer") { UseShellExecute = false }))
+            using (Process socat = Ui.PtyPair(folder))
             using (Form form = new Form())
             {
                 Assert.True(Ui.WaitFor(() => File.Exists(folder + "/port") && File.Exists(folder + "/peer")));

@@ -108,7 +108,7 @@ namespace Tests
         public void SerialPortHelperStopsSendingWhenAWriteTimesOut()
         {
             string folder = Ui.NewFolder();
-            using (System.Diagnostics.Process socat = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("socat", "pty,raw,echo=0,link=" + folder + "/port pty,raw,echo=0,link=" + folder + "/peer") { UseShellExecute = false }))
+            using (System.Diagnostics.Process socat = Ui.PtyPair(folder))
             using (System.IO.Ports.SerialPort port = new System.IO.Ports.SerialPort(folder + "/port") { WriteTimeout = 500 })
             {
                 try

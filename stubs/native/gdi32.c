@@ -1,15 +1,25 @@
-/* Stand-in for the Windows Gdi32 DLL (FancyButton's rounded region). Only CreateRoundRectRgn:
- * it builds the rounded rectangle as a region of libgdiplus, Mono's System.Drawing engine, whose
- * Region.FromHrgn copies such a handle; and DeleteObject, which frees that handle. */
+/* Stand-in for the Windows Gdi32 DLL (FancyButton's rounded region). Only CreateRoundRectRgn,
+ * which builds the rounded rectangle as a region of libgdiplus, Mono's System.Drawing engine,
+ * whose Region.FromHrgn copies such a handle; and DeleteObject, which frees that handle. */
 #include <dlfcn.h>
 #include <stddef.h>
 
 typedef void GpPath;
 typedef void GpRegion;
 
-void *CreateRoundRectRgn(int left, int top, int right, int bottom, int wEllipse, int hEllipse)
+/* libgdiplus, loaded once; NULL if it is missing. */
+static void *Gdiplus(void)
 {
     static void *gdiplus;
+
+    if (!gdiplus && !(gdiplus = dlopen("libgdiplus.so.0", RTLD_LAZY)))
+        gdiplus = dlopen("libgdiplus.so", RTLD_LAZY);
+    return gdiplus;
+}
+
+void *CreateRoundRectRgn(int left, int top, int right, int bottom, int wEllipse, int hEllipse)
+{
+    void *gdiplus = Gdiplus();
     int (*createPath)(int, GpPath **);
     int (*addArc)(GpPath *, float, float, float, float, float, float);
     int (*closeFigure)(GpPath *);
@@ -20,7 +30,7 @@ void *CreateRoundRectRgn(int left, int top, int right, int bottom, int wEllipse,
     float x = left, y = top, w = right - left, h = bottom - top;
     float ew = wEllipse < 1 ? 1 : wEllipse, eh = hEllipse < 1 ? 1 : hEllipse;
 
-    if (!gdiplus && !(gdiplus = dlopen("libgdiplus.so.0", RTLD_LAZY)) && !(gdiplus = dlopen("libgdiplus.so", RTLD_LAZY)))
+    if (!gdiplus)
         return NULL;
     createPath = (int (*)(int, GpPath **))dlsym(gdiplus, "GdipCreatePath");
     addArc = (int (*)(GpPath *, float, float, float, float, float, float))dlsym(gdiplus, "GdipAddPathArc");
@@ -41,10 +51,10 @@ void *CreateRoundRectRgn(int left, int top, int right, int bottom, int wEllipse,
 
 int DeleteObject(void *region)
 {
-    static void *gdiplus;
+    void *gdiplus = Gdiplus();
     int (*deleteRegion)(GpRegion *);
 
-    if (!gdiplus && !(gdiplus = dlopen("libgdiplus.so.0", RTLD_LAZY)) && !(gdiplus = dlopen("libgdiplus.so", RTLD_LAZY)))
+    if (!gdiplus)
         return 0;
     deleteRegion = (int (*)(GpRegion *))dlsym(gdiplus, "GdipDeleteRegion");
     return deleteRegion && deleteRegion(region) == 0;
