@@ -261,10 +261,7 @@ namespace EcoWatch_Lite
                         string text;
 
                         // Numbers
-                        float sixSeriesparam1 = peReport.GetParam(pName);
-
-                        // Numbers
-                        matrixDataNumbers[i, c - dateTimeColumns] = sixSeriesparam1;
+                        matrixDataNumbers[i, c - dateTimeColumns] = peReport.GetParam(pName);
 
                         // Convert to string
                         text = ParamToText(peReport, reportParameters, matrixColIndex);
@@ -282,7 +279,6 @@ namespace EcoWatch_Lite
 
                         if (indexOfDecimalPoint >= 0)
                         {
-                            int numCharsInText = text.Length;
                             int numDigits = text.Length - indexOfDecimalPoint - 1;
                             maxDigits[c - dateTimeColumns] = Math.Max(maxDigits[c - dateTimeColumns], numDigits);
                         }
@@ -562,14 +558,14 @@ namespace EcoWatch_Lite
                     string s = "";
                     for (col = 0; col < numCols; col++)
                     {
-                        Append(ref s, Qoute(columnName[col]));
+                        Append(ref s, Quote(columnName[col]));
                     }
                     sw.WriteLine(s);
 
                     s = "";
                     for (col = 0; col < numCols; col++)
                     {
-                        Append(ref s, Qoute(columnUnits[col]));
+                        Append(ref s, Quote(columnUnits[col]));
                     }
                     sw.WriteLine(s);
 
@@ -580,7 +576,7 @@ namespace EcoWatch_Lite
                         {
                             // Text is wrapped in quotes without escaping, so a quote inside a name
                             // would break the field.
-                            Append(ref s, (col<dateTimeColumns) ? Qoute(matrixData[row, col]) : matrixData[row, col]);
+                            Append(ref s, (col<dateTimeColumns) ? Quote(matrixData[row, col]) : matrixData[row, col]);
                         }
                         sw.WriteLine(s);
                     }
@@ -890,7 +886,7 @@ namespace EcoWatch_Lite
             buffer += text;
         }
 
-        private string Qoute(string text)
+        private string Quote(string text)
         {
             return "\"" + text + "\"";
         }
