@@ -103,7 +103,7 @@ namespace FancyControls
                 {
                     // This must run before the sample is appended, because ProgressSoFar treats
                     // progressPointsIndex 0 as the first update and resets its pegs then.
-                    this.ProgressSoFar((float)value);
+                    this.ProgressSoFar(value);
 
                     if (ProgressPoints.Length < (progressPointsIndex+1))
                     {

@@ -517,7 +517,6 @@ namespace JalmeTix
                             // MENU Handler
                             // search for ' c-' (or at beginning of line).  c is a digit or an upper case letter.
                             int loc = 0;
-                            int lloc = 0;
                             while (loc + 1 < sText.Length)
                             {
                                 loc = sText.IndexOf('-', loc + 1);
@@ -589,7 +588,7 @@ namespace JalmeTix
                             // 09/13/2014 draw the text
                             g.DrawString(sText.Substring(lhsStart, LineHotSpot[ohsindex].strLength), thisTextIsHot ? fontTerminalHover : fontTerminal,
                                 LineHotSpot[ohsindex].key == '\0' ? RedTextBrush : thisTextIsHot ? hotSpotBrush : whiteBrush,
-                                new PointF((float)(x - 2 + x1), (float)y));
+                                new PointF(x - 2 + x1, y));
                             x1 = x2;
                         }
                         lhsStart = strlength;
@@ -838,7 +837,7 @@ namespace JalmeTix
                             // Text is stored through the CP437 table. Once the column reaches
                             // MaxColumns - 1 it stops advancing, so any further characters on the
                             // line overwrite the last cell.
-                            TerminalBuffer[TerminalRow * MaxColumns + TerminalColumn] = (ExtOldToNewMap[(int)HI] == 0) ? InChar : ExtOldToNewMap[(int)HI];
+                            TerminalBuffer[TerminalRow * MaxColumns + TerminalColumn] = (ExtOldToNewMap[HI] == 0) ? InChar : ExtOldToNewMap[HI];
                             if (TerminalColumn < MaxColumns - 1)
                             {
                                 TerminalColumn++;
@@ -1523,7 +1522,7 @@ namespace JalmeTix
                 int pbhalfwidth = (width - 10) / 2;
                 int pbheight = KermitUploadCharHeight;
 
-                startx = (int)((width - pbhalfwidth) / 2);
+                startx = (width - pbhalfwidth) / 2;
                 starty += (int)(KermitUploadCharHeight * 4.5f);
                 fancyProgressBar1.Location = new Point(startx, starty);
                 fancyProgressBar1.Width = pbhalfwidth;
