@@ -33,9 +33,9 @@ namespace EcoWatch_Lite
         /// value.
         /// </summary>
         const float M3SToF3S = 35.314667f;
-        const float M3SToF3M = 60f * 35.314667f;
-        const float M3SToF3H = 60f * 60f * 35.314667f;
-        const float M3SToF3D = 60f * 60f * 24f * 35.314667f;
+        const float M3SToF3M = 60f * M3SToF3S;
+        const float M3SToF3H = 60f * 60f * M3SToF3S;
+        const float M3SToF3D = 60f * 60f * 24f * M3SToF3S;
         const float M3SToGPS = 264.2f;
         const float M3SToGPM = 15850f;
         const float M3SToGPH = 951000f;
