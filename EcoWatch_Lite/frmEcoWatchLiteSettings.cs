@@ -34,7 +34,7 @@ namespace EcoWatch_Lite
             chkUseLocalServer.Checked = settings.UseLocalServer;
             chkUseLocalServer.Visible = AdvancedMode;
 
-            // The setting a job found missing gets the focus and is marked.
+            // The setting that the terminal or the Excel export found missing gets the focus and is marked.
             TextBox missing = error == ShowSettingsDialogError.FileUploadLocationInvalid ? txtUploadFolder :
                               error == ShowSettingsDialogError.ReportTemplatePathInvalid ? txtReportTemplate : null;
             if (missing != null)
