@@ -52,7 +52,7 @@ namespace JalmeTix
         /// </summary>
         int RowsInBuffer = 1;
         Color colorTerminal = Color.CornflowerBlue;
-        Color colorTerminalLineBackgound = Color.CornflowerBlue;
+        Color colorTerminalLineBackground = Color.CornflowerBlue;
 
         Kermit kermit;
         SerialPortHelper serialPortHelper;
@@ -76,7 +76,7 @@ namespace JalmeTix
             serialPortHelper = new SerialPortHelper(spCommPort);
             serialPortHelper.SerialPortDropped += new EventHandler(serialPortHelper_SerialPortDropped);
             colorTerminal = FancyUtils.ColorShift(Color.CornflowerBlue, 30);
-            colorTerminalLineBackgound = colorTerminal;
+            colorTerminalLineBackground = colorTerminal;
             // Click targets collected while painting. The array has 128 slots and numHotSpots is
             // reset to 0 at the start of every paint.
             hotSpots = new HotSpot[128];
