@@ -364,7 +364,7 @@ namespace EcoWatch_Lite
 
         private void exitToolStripMenuItem_Click(object sender, EventArgs e)
         {
-            Application.Exit();
+            Close();
         }
 
         private void frmEcoWatchLite_FormClosing(object sender, FormClosingEventArgs e)

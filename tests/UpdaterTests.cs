@@ -178,9 +178,13 @@ namespace Tests
                 window.Close();
                 Assert.True(Ui.WaitFor(() => main.MdiChildren.Length == 0));
                 Ui.Field<ToolStripMenuItem>(main, "newToolStripMenuItem").PerformClick();
-                Assert.Single(main.MdiChildren.OfType<TerminalAndUpdater>());
-                main.MdiChildren[0].Close();
-                Ui.WaitFor(() => main.MdiChildren.Length == 0);
+                terminal = Ui.Field<LiteTerminal>(main.MdiChildren.OfType<TerminalAndUpdater>().Single(), "liteTerminal");
+
+                // File > Exit while connected: the terminal closes its port and stops sending first.
+                Ui.Field<ToolStripMenuItem>(main, "exitToolStripMenuItem").PerformClick();
+                Assert.True(Ui.WaitFor(() => main.IsDisposed));
+                Assert.False(Ui.Field<System.IO.Ports.SerialPort>(terminal, "spCommPort").IsOpen);
+                Assert.True(Ui.WaitFor(() => !Ui.Field<System.Threading.Thread>(Ui.Field<SerialPortHelper>(terminal, "serialPortHelper"), "threadSendCommBytes").IsAlive));
             }
         }
 
